@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class trafficHandler : MonoBehaviour {
+    public GameObject[] trucks;
+    Transform target;
+    SWS.splineMove sm;
+   float distance;
+
+   bool flag;
+	void Start () {
+        // SelectedTruck is 1-based, so trucks needs at least that many entries.
+        int temptruckNumber = PlayerPrefs.GetInt("SelectedTruck", 1);
+        target = trucks[temptruckNumber - 1].transform;
+        sm = gameObject.GetComponent<SWS.splineMove>();
+    }
+	
+	void Update () {
+       distance = Vector3.Distance(target.position, gameObject.transform.position);
+        // Paused within 20 units of the truck. flag makes Resume run only once after the truck
+        // moves away.
+        if (distance < 20)
+        {
+            sm.Pause(0);
+            flag = true;
+        }
+        else if (flag)
+        {
+            flag = false;
+            sm.Resume();
+        }
+    }
+}
