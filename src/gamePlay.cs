@@ -43,9 +43,16 @@ public class gamePlay : MonoBehaviour{
 
 	void OnEnable()
 	{
+		DorvaRa.AdsSDKManager.RewardedVideo += RewardedVideoResult;
 	}
 	void OnDisable()
 	{
+		DorvaRa.AdsSDKManager.RewardedVideo -= RewardedVideoResult;
+	}
+	void RewardedVideoResult(DorvaRa.VideoResult result)
+	{
+		if (result == DorvaRa.VideoResult.success)
+			WatchVideoSuccess ();
 	}
 	void Awake()
 	{
@@ -53,6 +60,7 @@ public class gamePlay : MonoBehaviour{
 		// Levels are 1-based. startPoints, Levels and levelTimings are indexed with currentLevel -
 		// 1, so each needs at least currentLevel entries.
 		currentLevel = PlayerPrefs.GetInt("forestLevelNumber", 1);
+		selectedTruckNumber = PlayerPrefs.GetInt("SelectedTruck", 1);
 
 
 		mainCamera.GetComponent<AudioListener> ().enabled = true;
@@ -230,6 +238,9 @@ public class gamePlay : MonoBehaviour{
 	public void WatchVideoToHavetime()
 	{
 		SoundManager.PlaySound (SoundManager.NameOfSounds.Button);
+		DorvaRa.AdsSDKManager _AdsSDKManager = GameObject.FindObjectOfType<DorvaRa.AdsSDKManager> ();
+		if (_AdsSDKManager != null)
+			_AdsSDKManager.showRewardVideo ();
 	}
 
 	IEnumerator disbaleAudioListner(float delay)

@@ -26,10 +26,18 @@ public class truckSelection : MonoBehaviour
 
     void OnEnable()
     {
+        DorvaRa.AdsSDKManager.RewardedVideo += RewardedVideoResult;
     }
 
     void OnDisable()
     {
+        DorvaRa.AdsSDKManager.RewardedVideo -= RewardedVideoResult;
+    }
+
+    void RewardedVideoResult(DorvaRa.VideoResult result)
+    {
+        if (result == DorvaRa.VideoResult.success)
+            OnWatchVideoSuccessfulFunction();
     }
 
     // Start is called before the first frame update
@@ -211,6 +219,9 @@ public class truckSelection : MonoBehaviour
     public void WatchVideoClicked()
     {
         SoundManager.PlaySound(SoundManager.NameOfSounds.Button);
+        DorvaRa.AdsSDKManager _AdsSDKManager = FindObjectOfType<DorvaRa.AdsSDKManager>();
+        if (_AdsSDKManager != null)
+            _AdsSDKManager.showRewardVideo();
     }
 
    

@@ -131,7 +131,7 @@ namespace DorvaRa
         {
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
             StartAppWrapper.init(getValueFromXml("StartAppIDAndroid"), false);
-            StartAppWrapper.loadAd();
+            StartAppWrapper.loadAd(this);
 
             Chartboost.CreateWithAppId(getValueFromXml("ChartboostIDAndroid"), getValueFromXml("ChartboostAppSignatureAndroid"));
             Chartboost.setShouldPrefetchVideoContent(true);
@@ -409,15 +409,15 @@ namespace DorvaRa
 
         private void ShowstartApp()
         {
-            StartAppWrapper.showAd();
+            StartAppWrapper.showAd(this);
             // Queue the next full-page ad straight away so the following call has one to show.
-            StartAppWrapper.loadAd(StartAppWrapper.AdMode.FULLPAGE);
+            StartAppWrapper.loadAd(StartAppWrapper.AdMode.FULLPAGE, this);
 
         }
 
         public void adDisplayed()
         {
-            StartAppWrapper.loadAd();
+            StartAppWrapper.loadAd(this);
         }
 
         public void adHidden()
