@@ -134,7 +134,12 @@ namespace UnityEngine
                 }
                 frame = Host.frame + 1;
                 until = body.Current is WaitForSeconds wait ? clock + wait.seconds : 0;
-                if (!routines.Contains(this)) routines.Add(this);
+            }
+
+            internal void Start()
+            {
+                routines.Add(this);
+                Step();
             }
         }
     }
@@ -232,11 +237,11 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
-            new Host.Routine { owner = this, body = Repeat(methodName, time, repeatRate), invoke = methodName }.Step();
+            new Host.Routine { owner = this, body = Repeat(methodName, time, repeatRate), invoke = methodName }.Start();
 
         public void CancelInvoke(string methodName) => Host.routines.RemoveAll(r => r.owner == this && r.invoke == methodName);
 
-        public void StartCoroutine(IEnumerator routine) => new Host.Routine { owner = this, body = routine }.Step();
+        public void StartCoroutine(IEnumerator routine) => new Host.Routine { owner = this, body = routine }.Start();
 
         public static void print(object message) => Debug.Log(message);
 
