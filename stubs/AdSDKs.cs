@@ -125,10 +125,7 @@ namespace GoogleMobileAds.Api
         public static readonly AdSize Banner = new AdSize();
     }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message;
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public class CustomNativeEventArgs : EventArgs { }
 
@@ -142,7 +139,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) => AdNetwork.Load("AdMob", "interstitial", has =>
         {
             if (has) OnAdLoaded?.Invoke(this, EventArgs.Empty);
-            else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+            else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
         });
 
         public bool IsLoaded() => AdNetwork.IsReady("AdMob", "interstitial");
