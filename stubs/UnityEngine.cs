@@ -92,7 +92,7 @@ namespace UnityEngine
         internal static void Later(Action action) => later.Add(action);
 
         static IEnumerable<MonoBehaviour> Live() =>
-            objects.ToArray().Where(o => o.active).SelectMany(o => o.Behaviours).Where(b => b.enabled && !b.destroyed && b.gameObject.active);
+            objects.ToArray().SelectMany(o => o.Behaviours).Where(b => b.enabled && !b.destroyed && b.gameObject.active);
 
         static void Frame()
         {
