@@ -105,6 +105,7 @@ public class gamePlay : MonoBehaviour{
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			Debug.Log("Escape button pressed and game is quit ");
+			Time.timeScale = 1;
 			SceneManager.LoadScene("TruckSelection");
 		}
 

@@ -14,7 +14,7 @@ public class setXAxisForNavMesh : MonoBehaviour {
 		if(other.gameObject.tag.Equals("Traffic"))
 		{
 			Debug.Log ("settle x direction ");
-			other.gameObject.transform.eulerAngles = new Vector3 (x_Axis_Val, this.gameObject.transform.eulerAngles.y,this.gameObject.transform.eulerAngles.z);
+			other.gameObject.transform.eulerAngles = new Vector3 (x_Axis_Val, other.gameObject.transform.eulerAngles.y,other.gameObject.transform.eulerAngles.z);
 		}
 
 

@@ -144,6 +144,7 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() => AdNetwork.IsReady("AdMob", "interstitial");
         public void Show() => AdNetwork.Show("AdMob", "interstitial");
+        public void Destroy() { }
     }
 
     public class BannerView
@@ -160,6 +161,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) => AdNetwork.Load("AdMob", kind, has => { if (has) OnAdLoaded?.Invoke(this, EventArgs.Empty); });
         public void Show() => AdNetwork.Show("AdMob", kind);
         public void Hide() => Console.WriteLine("AdMob hides " + kind);
+        public void Destroy() => Console.WriteLine("AdMob destroys " + kind);
     }
 }
 

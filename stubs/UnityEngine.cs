@@ -461,6 +461,9 @@ namespace UnityEngine
             Host.tap = null;
             return true;
         }
+
+        /// <summary>Nothing is drawn here.</summary>
+        public static void DrawTexture(Rect position, Texture image) { }
     }
 
     public static class RemoteSettings

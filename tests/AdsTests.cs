@@ -25,6 +25,14 @@ public class AdsTests
         }, FourAds());
         Assert.Equal("AppLovin shows interstitial", FourAds("noads Chartboost").Last());
         Assert.Equal("StartApp shows interstitial", FourAds("noads Chartboost", "noads AppLovin").Last());
+        Assert.Equal(new[]
+        {
+            "StartApp shows interstitial", "AppLovin shows interstitial", "StartApp shows interstitial", "Chartboost shows interstitial",
+        }, FourAds("noads AdMob"));
+
+        Start("wait 0.5");
+        for (int i = 0; i < 3; i++) Run("click AdsSDKManager ShowAdd", "wait 0.2");
+        Assert.Equal(new[] { "StartApp shows interstitial" }, AdsShown(Run("remote adstype 2", "click AdsSDKManager ShowAdd")));
     }
 
     [Fact]

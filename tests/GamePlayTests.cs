@@ -27,6 +27,10 @@ public class GamePlayTests
         Assert.True(Shown("LevelFail"));
         Assert.True(Shown("WatchVideo"));
         Assert.Equal(0, Time.timeScale);
+
+        Run("key Escape");
+        Assert.Equal("TruckSelection", Scene);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -87,9 +91,11 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void TheSlopeSetsTrafficToItsAngles()
+    public void TheSlopeSetsTheXAngleOfTrafficAndKeepsItsHeading()
     {
-        StartLevel(1, "trigger Slope TrafficCar");
-        Assert.Equal(new Vector3(345, 30, 0), GameObject.Find("TrafficCar").transform.eulerAngles);
+        StartLevel(1);
+        GameObject.Find("TrafficCar").transform.eulerAngles = new Vector3(0, 90, 0);
+        Run("trigger Slope TrafficCar");
+        Assert.Equal(new Vector3(345, 90, 0), GameObject.Find("TrafficCar").transform.eulerAngles);
     }
 }

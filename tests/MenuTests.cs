@@ -8,11 +8,11 @@ public class MenuTests
     [Fact]
     public void PlayGoesToLevelsAndTrucksToTruckSelection()
     {
-        Start("click MainMenu play");
+        Start("wait 0.1", "click MainMenu play");
         Assert.Equal("LevelSelection", Scene);
         Assert.False(GameConstant.isTruckButtonClicked);
 
-        Run("key Escape", "click MainMenu Trucks");
+        Assert.Contains("AdMob destroys banner at Top", Run("key Escape", "wait 0.1", "click MainMenu Trucks"));
         Assert.Equal("TruckSelection", Scene);
         Assert.True(GameConstant.isTruckButtonClicked);
     }

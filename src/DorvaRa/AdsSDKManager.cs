@@ -84,7 +84,7 @@ namespace DorvaRa
 
         void Chartboost_didClickRewardedVideo(CBLocation obj)
         {
-            RewardedVideo(VideoResult.success);
+            RewardedVideo(VideoResult.fail);
         }
 
 
@@ -153,8 +153,7 @@ namespace DorvaRa
             };
 
             Advertisement.Initialize(getValueFromXml("UnityIDAndroid"));
-            // If this preload fails, Interstitial_OnAdFailedToLoad shows an AppLovin interstitial
-            // at that moment.
+            // If this preload fails, nothing is shown; showAdmobInter loads again on AdMob's turn.
             loadAdmobInter();
 
 			RemoteSettings.Updated += HandleRemoteUpdate;
@@ -316,7 +315,7 @@ namespace DorvaRa
 
                 case 2:
 
-                    if (temp == 1)
+                    if (temp % 2 == 1)
                     {
                         Debug.Log("Startapp");
                         ShowstartApp();
@@ -451,10 +450,11 @@ namespace DorvaRa
             }
             else
             {
-                // Replaces the interstitial with a new object and shows it as soon as it loads.
-                // The handler is attached to the new instance, not the old one.
+                // Replaces the interstitial with a new object and shows it as soon as it loads, or
+                // an AppLovin one if it fails. The handlers are attached to the new instance.
                 loadAdmobInter();
                 interstitial.OnAdLoaded += Interstitial_OnAdLoaded;
+                interstitial.OnAdFailedToLoad += Interstitial_OnAdFailedToLoad;
             }
         }
 
@@ -473,13 +473,13 @@ namespace DorvaRa
         private void loadAdmobInter()
         {
             string interId = getValueFromXml("AdMobInterIDAndroid");
-            // A fresh InterstitialAd on every call; the failure handler is attached to each new
-            // instance.
+            // A fresh InterstitialAd on every call, once the old one is destroyed.
+            if (interstitial != null)
+                interstitial.Destroy();
             interstitial = new InterstitialAd(interId);
 
             AdRequest request = new AdRequest.Builder().Build();
             interstitial.LoadAd(request);
-            interstitial.OnAdFailedToLoad += Interstitial_OnAdFailedToLoad;
         }
 
         XmlDocument xmlDoc;
@@ -505,7 +505,10 @@ namespace DorvaRa
         {
 
             string adId = getValueFromXml("AdMobBannerIDAndroid");
-            // Each call builds a new banner, which is only shown once its load completes.
+            // Each call destroys the old banner and builds a new one, which is only shown once its
+            // load completes.
+            if (bannerView != null)
+                bannerView.Destroy();
             bannerView = new BannerView(adId, AdSize.Banner, postion);
             AdRequest request = new AdRequest.Builder().Build();
             bannerView.LoadAd(request);
@@ -595,6 +598,8 @@ namespace DorvaRa
                         ShowCross = false;
                         Application.OpenURL("market://details?id=" + crosspromotionPackagename);
 					}
+				// The promo image is drawn over the close button, so its icon is drawn again on top.
+				GUI.DrawTexture(new Rect(Screen.width - Screen.width / 16, 0, Screen.width / 16, Screen.width / 16), crossTex);
             }
         }
     }
