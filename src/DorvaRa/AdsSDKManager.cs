@@ -117,7 +117,7 @@ namespace DorvaRa
 
                 // Must run before Start, because every SDK init below reads its id through
                 // getValueFromXml.
-                readXMls();
+                readXml();
 
                 DontDestroyOnLoad( gameObject);
             }
@@ -281,9 +281,9 @@ namespace DorvaRa
 
 
         /// <summary>
-        /// temp is shared by both modes. In mode 1 it cycles 1→AdMob, 2→StartApp, 3→Chartboost,
-        /// then back to 1. The first call, with temp 0, goes to StartApp because 0 % 2 == 0. Mode 2
-        /// alternates StartApp and the cross-promotion overlay.
+        /// adTurn is shared by both modes. In mode 1 it cycles 1→AdMob, 2→StartApp,
+        /// 3→Chartboost, then back to 1. The first call, with adTurn 0, goes to StartApp because
+        /// 0 % 2 == 0. Mode 2 alternates StartApp and the cross-promotion overlay.
         /// </summary>
         public void ShowAdd()
         {
@@ -291,41 +291,41 @@ namespace DorvaRa
             {
                 case 1:
 
-                    if (temp == 1)
+                    if (adTurn == 1)
                     {
                         Debug.Log("Admob");
                                             showAdmobInter();
-                        temp++;
+                        adTurn++;
                     }
-                    else if (temp % 2 == 0)
+                    else if (adTurn % 2 == 0)
                     {
                         Debug.Log("unity");
                                             ShowstartApp();
-                        temp++;
+                        adTurn++;
                     }
 
-                    else if (temp % 3 == 0)
+                    else if (adTurn % 3 == 0)
                     {
                         Debug.Log("Chartboost");
                                             Showchartboost();
-                        temp = 1;
+                        adTurn = 1;
                     }
 
                     break;
 
                 case 2:
 
-                    if (temp % 2 == 1)
+                    if (adTurn % 2 == 1)
                     {
                         Debug.Log("Startapp");
                         ShowstartApp();
-                        temp++;
+                        adTurn++;
                     }
-                    else if (temp % 2 == 0)
+                    else if (adTurn % 2 == 0)
                     {
                         Debug.Log("unity");
                                            ShowCross = true;
-                        temp = 1;
+                        adTurn = 1;
                     }
                     break;
 
@@ -350,7 +350,7 @@ namespace DorvaRa
             Advertisement.Show(options);
         }
 
-        private int temp = 0;
+        private int adTurn = 0;
 
         private void HandleUnityInterResult(ShowResult result)
         {
@@ -483,25 +483,24 @@ namespace DorvaRa
         }
 
         XmlDocument xmlDoc;
-        private void readXMls()
+        private void readXml()
         {
-            TextAsset textAsset = new TextAsset();
-            textAsset = (TextAsset)Resources.Load("AdIds", typeof(TextAsset));
+            TextAsset textAsset = (TextAsset)Resources.Load("AdIds", typeof(TextAsset));
             xmlDoc = new XmlDocument();
             xmlDoc.LoadXml(textAsset.text);
         }
 
-        public string getValueFromXml(string refrence)
+        public string getValueFromXml(string reference)
         {
             // "//" matches the first element of that name anywhere in the document. A missing key
             // returns null and throws on InnerText, so every key read here must be in AdIds.
-            XmlNode userNode = xmlDoc.SelectSingleNode("//" + refrence);
-            return userNode.InnerText;
+            XmlNode idNode = xmlDoc.SelectSingleNode("//" + reference);
+            return idNode.InnerText;
         }
 
 
         private GoogleMobileAds.Api.BannerView bannerView;
-        public void showBanner(AdPosition postion)
+        public void showBanner(AdPosition position)
         {
 
             string adId = getValueFromXml("AdMobBannerIDAndroid");
@@ -509,7 +508,7 @@ namespace DorvaRa
             // load completes.
             if (bannerView != null)
                 bannerView.Destroy();
-            bannerView = new BannerView(adId, AdSize.Banner, postion);
+            bannerView = new BannerView(adId, AdSize.Banner, position);
             AdRequest request = new AdRequest.Builder().Build();
             bannerView.LoadAd(request);
             bannerView.OnAdLoaded += BannerView_OnAdLoaded;
