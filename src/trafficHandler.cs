@@ -6,26 +6,26 @@ public class trafficHandler : MonoBehaviour {
     SWS.splineMove sm;
    float distance;
 
-   bool flag;
+   bool isPaused;
 	void Start () {
         // SelectedTruck is 1-based, so trucks needs at least that many entries.
-        int temptruckNumber = PlayerPrefs.GetInt("SelectedTruck", 1);
-        target = trucks[temptruckNumber - 1].transform;
+        int selectedTruckNumber = PlayerPrefs.GetInt("SelectedTruck", 1);
+        target = trucks[selectedTruckNumber - 1].transform;
         sm = gameObject.GetComponent<SWS.splineMove>();
     }
 	
 	void Update () {
        distance = Vector3.Distance(target.position, gameObject.transform.position);
-        // Paused within 20 units of the truck. flag makes Resume run only once after the truck
-        // moves away.
+        // Paused within 20 units of the truck. isPaused makes Resume run only once after the
+        // truck moves away.
         if (distance < 20)
         {
             sm.Pause(0);
-            flag = true;
+            isPaused = true;
         }
-        else if (flag)
+        else if (isPaused)
         {
-            flag = false;
+            isPaused = false;
             sm.Resume();
         }
     }
