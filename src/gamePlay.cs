@@ -244,7 +244,7 @@ public class gamePlay : MonoBehaviour{
 			_AdsSDKManager.showRewardVideo ();
 	}
 
-	IEnumerator disbaleAudioListner(float delay)
+	IEnumerator disableAudioListener(float delay)
 	{
 		// A scaled wait, so it does not finish while the game is paused.
 		yield return new WaitForSeconds (delay);

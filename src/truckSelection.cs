@@ -156,12 +156,10 @@ public class truckSelection : MonoBehaviour
         // Forces the first truck to be unlocked so there is always at least one playable truck.
         PlayerPrefs.SetInt("Truck1", 1);
         int unLock = 0;
-        string truckStr = "Truck";
         for (int i = 0; i < trucks.Length; i++)
         {
             // Save keys are one-based, so index 0 reads "Truck1".
-            truckStr = "Truck" + (i + 1);
-            unLock = PlayerPrefs.GetInt(truckStr, 0);
+            unLock = PlayerPrefs.GetInt("Truck" + (i + 1), 0);
             // Only a stored value of exactly 1 counts as unlocked; a missing key defaults to 0 and
             // stays locked.
             if (unLock == 1)
