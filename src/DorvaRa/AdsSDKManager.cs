@@ -585,7 +585,8 @@ namespace DorvaRa
 				// The close button is a square of side width/16 in the top-right corner; on a
 				// 1920-wide screen that is 120 px at x = 1800. It is checked first, and the
 				// else-if keeps a tap on it from also opening the store.
-				if (GUI.Button(new Rect(Screen.width - Screen.width / 16, 0, Screen.width / 16, Screen.width / 16), crossTex))
+				Rect closeRect = new Rect(Screen.width - Screen.width / 16, 0, Screen.width / 16, Screen.width / 16);
+				if (GUI.Button(closeRect, crossTex))
 				{
                     print("You clicked the button!");
                     ShowCross = false;
@@ -598,7 +599,7 @@ namespace DorvaRa
                         Application.OpenURL("market://details?id=" + crosspromotionPackagename);
 					}
 				// The promo image is drawn over the close button, so its icon is drawn again on top.
-				GUI.DrawTexture(new Rect(Screen.width - Screen.width / 16, 0, Screen.width / 16, Screen.width / 16), crossTex);
+				GUI.DrawTexture(closeRect, crossTex);
             }
         }
     }
